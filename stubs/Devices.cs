@@ -7,32 +7,24 @@ namespace CommLayer
 {
     public class SimulatedDevices : ICommunicationManager
     {
-        private const int MemoryBankSize = 256;
-        private readonly Dictionary<(NetworkNode, ushort), byte[]> memoryBanks = new Dictionary<(NetworkNode, ushort), byte[]>();
-        private readonly HashSet<(NetworkNode, ushort)> unlockedBanks = new HashSet<(NetworkNode, ushort)>();
+        private readonly Dictionary<(NetworkNode, ushort), byte[]> banks = new Dictionary<(NetworkNode, ushort), byte[]>();
+        private readonly HashSet<(NetworkNode, ushort)> unlocked = new HashSet<(NetworkNode, ushort)>();
 
-        // The node's memory bank, zeroed when first asked for
+        // The node's memory bank, 256 zero bytes when first asked for
         public byte[] MemoryBank(NetworkNode node, ushort memoryBank)
         {
-            if (!memoryBanks.TryGetValue((node, memoryBank), out var bank))
-            {
-                bank = new byte[MemoryBankSize];
-                memoryBanks.Add((node, memoryBank), bank);
-            }
-
-            return bank;
+            banks.TryAdd((node, memoryBank), new byte[256]);
+            return banks[(node, memoryBank)];
         }
 
         public bool IsLocked(NetworkNode node, ushort memoryBank)
         {
-            return !unlockedBanks.Contains((node, memoryBank));
+            return !unlocked.Contains((node, memoryBank));
         }
 
         public byte[] ReadMemoryBank(NetworkNode node, ushort memoryBank, byte offset, byte length)
         {
-            var data = new byte[length];
-            Array.Copy(MemoryBank(node, memoryBank), offset, data, 0, length);
-            return data;
+            return MemoryBank(node, memoryBank)[offset..(offset + length)];
         }
 
         public void WriteMemoryBank(NetworkNode node, ushort memoryBank, byte offset, byte[] data)
@@ -47,12 +39,12 @@ namespace CommLayer
 
         public void UnlockMemoryBank(NetworkNode node, ushort memoryBank)
         {
-            unlockedBanks.Add((node, memoryBank));
+            unlocked.Add((node, memoryBank));
         }
 
         public void LockMemoryBank(NetworkNode node, ushort memoryBank)
         {
-            unlockedBanks.Remove((node, memoryBank));
+            unlocked.Remove((node, memoryBank));
         }
     }
 }

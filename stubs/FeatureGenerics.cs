@@ -39,7 +39,7 @@ namespace FeatureGenerics
             "The feature data of {0} is invalid and cannot be saved.";
 
         public const string DataHandler_Error_WhileLoadingFeatureValues =
-            "An error occurred while loading the values of feature {0}.";
+            "Error while loading the values of feature {0}.";
     }
 }
 

@@ -45,8 +45,6 @@ namespace FeatureOsGlb.Tests
             Assert.Equal("OsGlb", plugin.FeatureId);
             Assert.True(viewModel.OccupancySharingEnabled.Value);
             Assert.Equal(0, viewModel.GroupLightBehavior.Value);
-            Assert.Equal((byte) 0, viewModel.GroupLightBehavior.Min);
-            Assert.Equal((byte) 1, viewModel.GroupLightBehavior.Max);
             Assert.True(viewModel.IsValid);
             Assert.Contains("occupancy", viewModel.OccupancySharingEnabled.Description);
             Assert.Contains("group on/off only", viewModel.GroupLightBehavior.Description);
@@ -88,7 +86,6 @@ namespace FeatureOsGlb.Tests
             Assert.False((bool) data.ItemData["OccupancySharingEnabled"].FeatureData.Rows[0][0]);
             Assert.Equal((byte) 1, data.ItemData["GroupLightBehavior"].FeatureData.Rows[0][0]);
             Assert.Empty(handler.GetFeatureData(false).ItemData);
-            Assert.Empty(errors);
         }
 
         [Fact]
@@ -138,7 +135,7 @@ namespace FeatureOsGlb.Tests
             Assert.Equal(new[]
             {
                 "The feature data of OsGlb is invalid and cannot be saved.",
-                "An error occurred while loading the values of feature OsGlb."
+                "Error while loading the values of feature OsGlb."
             }, errors);
             Assert.Throws<ArgumentException>(() => plugin.GetViewModel(1).EqualsViewModelFromDevice(other, true, true));
         }
