@@ -13,8 +13,13 @@ namespace CommLayer
         // The node's memory bank, 256 zero bytes when first asked for
         public byte[] MemoryBank(NetworkNode node, ushort memoryBank)
         {
-            banks.TryAdd((node, memoryBank), new byte[256]);
-            return banks[(node, memoryBank)];
+            if (!banks.TryGetValue((node, memoryBank), out var bank))
+            {
+                bank = new byte[256];
+                banks.Add((node, memoryBank), bank);
+            }
+
+            return bank;
         }
 
         public bool IsLocked(NetworkNode node, ushort memoryBank)
