@@ -75,12 +75,12 @@ namespace FeatureOsGlb
         {
             // Values are not available - set them to default
             HasEnabled = false;
-            ((Parameter<byte>) Parameters[FeatureSet.OsGlb.GroupLightBehavior]).Value = 0;
-            ((Parameter<bool>) Parameters[FeatureSet.OsGlb.OccupancySharingEnabled]).Value = true;
+            GroupLightBehavior.Value = 0;
+            OccupancySharingEnabled.Value = true;
             
             // Set min/max
-            ((Parameter<byte>) Parameters[FeatureSet.OsGlb.GroupLightBehavior]).Max = 1;
-            ((Parameter<byte>) Parameters[FeatureSet.OsGlb.GroupLightBehavior]).Min = 0;
+            GroupLightBehavior.Max = 1;
+            GroupLightBehavior.Min = 0;
         }
     }
     
