@@ -4,7 +4,6 @@ using FeatureGenerics.DataHandler;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
-using FeatureOsGlb;
 using NetworkLayout;
 using Utility;
 
